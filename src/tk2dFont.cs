@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so Unity saves these fields inside the owning asset.
+/// </summary>
+[System.Serializable]
+public class tk2dFontChar
+{
+	public Vector3 p0;
+	public Vector3 p1;
+	public Vector3 uv0;
+	public Vector3 uv1;
+	public bool flipped;
+	public Vector2[] gradientUv;
+	public float advance;
+	public int channel;
+}
+
+[System.Serializable]
+public class tk2dFontKerning
+{
+	public int c0;
+	public int c1;
+	public float amount;
+}
