@@ -109,9 +109,7 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 						}
 					}
 				}
-			}else if(closestEnemy != null){
-				// Every collider reaching this branch is assumed to carry a UnitCommonBehaviour; a
-				// base collider found after a unit has been picked would make this lookup null.
+			}else if(closestEnemy != null && hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
 				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){

@@ -82,7 +82,7 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 						}
 					}
 				}
-			}else if(closestEnemy != null){
+			}else if(closestEnemy != null && hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
 				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){

@@ -1,0 +1,6 @@
+/// <summary>
+/// An axe thrown by the Axeman.
+/// </summary>
+public class AxeProjectileBehaviour : ProjectileBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A fireball cast by the Pyromancer.
+/// </summary>
+public class FireBallBehaviour : ProjectileBehaviour
+{
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts the match when the Game scene opens, by the mode GameSceneLoader holds.
+/// </summary>
+public class MatchStarter : MonoBehaviour {
+	public float p1BaseHp, p2BaseHp;
+
+	void Start(){
+		GameBehaviour.instance.PrepareGame();
+		GameBehaviour.instance.StartGame(p1BaseHp, p2BaseHp);
+		if (GameSceneLoader.Instance.getGameMode() == 0) {
+			GameBehaviour.instance.StartNormalGame();
+		} else if (GameSceneLoader.Instance.getGameMode() == 1) {
+			GameBehaviour.instance.StartMultiplayerGame();
+		}
+	}
+
+	public void Continue(){
+		GameSceneLoader.Instance.LoadMainMenu();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A shuriken thrown by the Ninja.
+/// </summary>
+public class ShurikenBehaviour : ProjectileBehaviour
+{
+}

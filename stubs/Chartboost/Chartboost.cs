@@ -1,0 +1,77 @@
+// Stand-in for the Chartboost ad network: it caches what it is asked to (per location) and shows nothing.
+// A video is on screen only when a test's own call says so (SetShowingVideo, test-only).
+using System.Collections.Generic;
+
+namespace ChartboostSDK
+{
+	/// <summary>Where in the game an ad would be shown.</summary>
+	public class CBLocation
+	{
+		public static readonly CBLocation Default = new CBLocation("Default");
+
+		private string name;
+
+		private CBLocation(string name)
+		{
+			this.name = name;
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
+	}
+
+	public static class Chartboost
+	{
+		private static List<CBLocation> interstitials = new List<CBLocation>();
+		private static List<CBLocation> rewardedVideos = new List<CBLocation>();
+		private static bool showingVideo;
+
+		public static void cacheInterstitial(CBLocation location)
+		{
+			if (!interstitials.Contains(location))
+			{
+				interstitials.Add(location);
+			}
+		}
+
+		public static void cacheRewardedVideo(CBLocation location)
+		{
+			if (!rewardedVideos.Contains(location))
+			{
+				rewardedVideos.Add(location);
+			}
+		}
+
+		public static bool hasInterstitial(CBLocation location)
+		{
+			return interstitials.Contains(location);
+		}
+
+		public static bool hasRewardedVideo(CBLocation location)
+		{
+			return rewardedVideos.Contains(location);
+		}
+
+		/// <summary>Whether an ad video is on screen: false unless a test set it.</summary>
+		public static bool isShowingVideo()
+		{
+			return showingVideo;
+		}
+
+		/// <summary>TEST-ONLY: pretends a video is (or is no longer) on screen. Nothing in the game or host calls it.</summary>
+		public static void SetShowingVideo(bool showing)
+		{
+			showingVideo = showing;
+		}
+
+		/// <summary>TEST-ONLY: forgets what was cached and takes any video off screen.</summary>
+		public static void ResetForTests()
+		{
+			interstitials.Clear();
+			rewardedVideos.Clear();
+			showingVideo = false;
+		}
+	}
+}
