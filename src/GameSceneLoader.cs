@@ -99,7 +99,6 @@ public class GameSceneLoader {
 			GrantRewards();
 		}
 		setGameInProgress(false);
-		Time.timeScale = 1;
 		SceneManager.LoadScene("MainMenu");
 	}
 

@@ -50,13 +50,8 @@ public class InterstitialManagerChartBoost
         Chartboost.cacheRewardedVideo(CBLocation.Default);
     }
 
-    // Without a CurrencyManager (no store yet) the ads count as not removed.
     private bool AdsRemoved()
     {
-        if (CurrencyManager.instance == null)
-        {
-            return false;
-        }
         return CurrencyManager.instance.CheckIfRemoveAds();
     }
 }
