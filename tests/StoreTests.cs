@@ -4,7 +4,6 @@ using ChartboostSDK;
 using GooglePlayGames;
 using Soomla.Store;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class StoreTests
@@ -144,35 +143,44 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void BuyAllUnitsGivesEachUnitFreeAndResetTakesThemAndTheOnionsBack()
+	public void ResetTakesEveryUnitAndTheOnionsAndBuyAllUnitsGivesEachUnitFree()
 	{
 		World.Menu();
 		StoreInventory.GiveItem("currency_onion", 100);
 		PlayerPrefs.SetString("Unit0", "Swordsman");
 		Buy("Defender");
-		int onionsLeft = Onions();
 		BuyOnionsButtons buttons = On<BuyOnionsButtons>("BuyOnionsButtons");
 
-		buttons.BuyAllUnits();
-		Assert.Equal(2, StoreInventory.GetItemBalance("unit_defender"));
+		buttons.ResetAllUnitPurchases();
 		foreach (string unitName in BuyableUnits)
 		{
-			Assert.True(StoreInventory.GetItemBalance("unit_" + unitName.ToLower()) >= 1, unitName);
+			Assert.Equal(0, StoreInventory.GetItemBalance("unit_" + unitName.ToLower()));
 		}
-		Assert.Equal(onionsLeft, Onions());
-		Assert.Equal(4, PlayerPrefs.GetInt("unitQty"));
-
-		buttons.ResetAllUnitPurchases();
-		Assert.Equal(1, StoreInventory.GetItemBalance("unit_defender"));
-		Assert.Equal(0, StoreInventory.GetItemBalance("unit_ninja"));
 		Assert.Equal(0, Onions());
 		Assert.False(PlayerPrefs.HasKey("unitQty"));
 		Assert.False(PlayerPrefs.HasKey("Unit0"));
 		World.Get<MainMenuButtonEventsGeneral>().GoToManageUnits();
 		World.Frames(31);
 		Assert.Equal(0, CurrencyManager.instance.currencyAmount);
-		Assert.False(On<PurchaseUnitSlot>("ShopNinja").purchased);
-		Assert.True(On<PurchaseUnitSlot>("ShopDefender").purchased);
+		Assert.False(On<PurchaseUnitSlot>("ShopDefender").purchased);
+
+		// Units never bought before the reset can still be bought after it.
+		StoreInventory.GiveItem("currency_onion", 100);
+		Buy("Ninja");
+		Assert.Equal(1, StoreInventory.GetItemBalance("unit_ninja"));
+		Assert.Equal(4, PlayerPrefs.GetInt("unitQty"));
+		int onionsLeft = Onions();
+
+		buttons.BuyAllUnits();
+		Assert.Equal(2, StoreInventory.GetItemBalance("unit_ninja"));
+		foreach (string unitName in BuyableUnits)
+		{
+			Assert.True(StoreInventory.GetItemBalance("unit_" + unitName.ToLower()) >= 1, unitName);
+		}
+		Assert.Equal(onionsLeft, Onions());
+		Assert.Equal(4, PlayerPrefs.GetInt("unitQty"));
+		World.Frames(1);
+		Assert.True(On<PurchaseUnitSlot>("ShopDemon").purchased);
 	}
 
 	// Plays a mission from the menu and loses it at once; returns whether an interstitial was cached.
