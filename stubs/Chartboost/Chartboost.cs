@@ -49,11 +49,6 @@ namespace ChartboostSDK
 			return interstitials.Contains(location);
 		}
 
-		public static bool hasRewardedVideo(CBLocation location)
-		{
-			return rewardedVideos.Contains(location);
-		}
-
 		/// <summary>Whether an ad video is on screen: false unless a test set it.</summary>
 		public static bool isShowingVideo()
 		{

@@ -4,7 +4,7 @@
 // the listener the opponent's messages.
 //
 // Host hooks (not part of the Play Games API): SetSelf, SeatOpponent, DeliverFromOpponent, SentMessages,
-// IsWaiting, IsConnected, Opponent.
+// IsWaiting, Opponent.
 using System;
 using System.Collections.Generic;
 
@@ -173,12 +173,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 		public bool IsWaiting
 		{
 			get { return waiting; }
-		}
-
-		/// <summary>HOST: an opponent is seated and the room is connected.</summary>
-		public bool IsConnected
-		{
-			get { return connected; }
 		}
 
 		/// <summary>HOST: the seated opponent, or null.</summary>

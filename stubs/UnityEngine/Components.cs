@@ -11,7 +11,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		// Screen pixels to world units through the orthographic view centred on the camera.
@@ -34,7 +33,6 @@ namespace UnityEngine
 		private static int nextId;
 		internal readonly int id = ++nextId;
 		public bool enabled = true;
-		public bool isTrigger = true;
 
 		internal virtual Vector3 Min { get { return transform.position; } }
 		internal virtual Vector3 Max { get { return transform.position; } }

@@ -23,7 +23,6 @@ namespace UnityEngine
 		private static string sceneToLoad;
 
 		public static int FrameCount { get; private set; }
-		public static string SceneName { get; private set; }
 
 		public static void RegisterScene(string name, Action build)
 		{
@@ -41,7 +40,6 @@ namespace UnityEngine
 					DestroyTree(go);
 				}
 			}
-			SceneName = name;
 			loading = true;
 			try
 			{
@@ -101,7 +99,6 @@ namespace UnityEngine
 			touching.Clear();
 			pairs.Clear();
 			sceneToLoad = null;
-			SceneName = null;
 			FrameCount = 0;
 			PlayerPrefs.DeleteAll();
 			Time.timeScale = 1;
@@ -430,7 +427,8 @@ namespace UnityEngine
 
 		internal static void Send(Behaviour b, string message, object argument)
 		{
-			MethodInfo method = FindMethod(b.GetType(), message, argument == null ? Type.EmptyTypes : new Type[] { argument.GetType() == typeof(BoxCollider) ? typeof(Collider) : argument.GetType() });
+			// The only messages with an argument are the trigger ones, which take the other Collider.
+			MethodInfo method = FindMethod(b.GetType(), message, argument == null ? Type.EmptyTypes : new Type[] { typeof(Collider) });
 			if (method == null)
 			{
 				return;

@@ -9,11 +9,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1f;
-
-		public static int frameCount
-		{
-			get { return Engine.FrameCount; }
-		}
 	}
 
 	public static class Application
@@ -117,18 +112,9 @@ namespace UnityEngine
 			return values.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			values.Remove(key);
-		}
-
 		public static void DeleteAll()
 		{
 			values.Clear();
-		}
-
-		public static void Save()
-		{
 		}
 	}
 

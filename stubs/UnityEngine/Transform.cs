@@ -33,11 +33,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		public void SetParent(Transform newParent)
 		{
 			SetParent(newParent, true);
@@ -59,11 +54,6 @@ namespace UnityEngine
 			{
 				position = world;
 			}
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
 		}
 
 		public Transform Find(string childName)

@@ -41,11 +41,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		get { return playing; }
 	}
 
-	public tk2dSpriteAnimationClip CurrentClip
-	{
-		get { return current; }
-	}
-
 	public bool IsPlaying(string clipName)
 	{
 		return playing && current != null && current.name == clipName;
