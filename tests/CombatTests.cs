@@ -10,16 +10,6 @@ public class CombatTests
 	static readonly string[] Shooters = { "Axeman", "IceMage", "Necromancer", "Ninja", "Pyromancer" };
 	static readonly string[] Projectiles = { "Axe", "IceProjectile", "NecroProjectile", "Shuriken", "FireBall" };
 
-	static void Game()
-	{
-		World.Menu();
-		PlayerPrefs.SetString("Unit0", "Swordsman");
-		GameSceneLoader.Instance.LoadMission(1);
-		Engine.Step();
-		// Deactivated, not only disabled, so the mission coroutine it already started stops too.
-		World.Get<MissionRoutines>().gameObject.SetActive(false);
-	}
-
 	static UnitCommonBehaviour Place(string unitName, int line, bool player1, float x)
 	{
 		UnitCommonBehaviour unit = UnitObjectPool.instance.GetObjectForType(unitName, false).GetComponent<UnitCommonBehaviour>();
@@ -50,23 +40,10 @@ public class CombatTests
 		return condition();
 	}
 
-	static int Pooled(string name)
-	{
-		EtcObjectPool pool = UnitObjectPool.instance;
-		for (int i = 0; i < pool.Entries.Length; i++)
-		{
-			if (pool.Entries[i].Prefab.name == name)
-			{
-				return pool.Pool[i].Count;
-			}
-		}
-		return -1;
-	}
-
 	[Fact]
 	public void MeleeHitsTheEnemyInItsLaneButNotOneInTheNextLane()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour swordsman = Place("Swordsman", 3, true, 0f);
 		UnitCommonBehaviour sameLane = Dummy(3, 20f);
 		// Walks past the swordsman one lane below, inside its attack radius.
@@ -80,7 +57,7 @@ public class CombatTests
 	[Fact]
 	public void MinerMinesTheGoldDepositItStandsOn()
 	{
-		Game();
+		World.Campaign();
 		GameBehaviour game = GameBehaviour.instance;
 		int p1 = game.currentGoldP1;
 		int p2 = game.currentGoldP2;
@@ -96,14 +73,14 @@ public class CombatTests
 	{
 		for (int i = 0; i < Shooters.Length; i++)
 		{
-			Game();
+			World.Campaign();
 			// Near the enemy base (the Ninja starts shooting there), the unit nearer than the base.
 			UnitCommonBehaviour shooter = Place(Shooters[i], 3, true, Constants.baseP2X - 60);
 			UnitCommonBehaviour target = Dummy(3, Constants.baseP2X - 24);
 			Assert.True(Until(delegate { return target.currentHp < target.hpMax; }, 150), Shooters[i] + " never hit");
 			Assert.Equal(target.hpMax - shooter.damage, target.currentHp);
 			Assert.Equal(GameBehaviour.instance.p2BaseHpMax, GameBehaviour.instance.p2BaseCurrentHp);
-			Assert.Equal(5, Pooled(Projectiles[i]));
+			Assert.Equal(5, World.Pooled(UnitObjectPool.instance, Projectiles[i]));
 		}
 	}
 
@@ -112,19 +89,19 @@ public class CombatTests
 	{
 		for (int i = 0; i < Shooters.Length; i++)
 		{
-			Game();
+			World.Campaign();
 			GameBehaviour game = GameBehaviour.instance;
 			UnitCommonBehaviour shooter = Place(Shooters[i], 3, true, Constants.baseP2X - 60);
 			Assert.True(Until(delegate { return game.p2BaseCurrentHp < game.p2BaseHpMax; }, 150), Shooters[i] + " never hit the base");
 			Assert.Equal(game.p2BaseHpMax - shooter.damage, game.p2BaseCurrentHp);
-			Assert.Equal(5, Pooled(Projectiles[i]));
+			Assert.Equal(5, World.Pooled(UnitObjectPool.instance, Projectiles[i]));
 		}
 	}
 
 	[Fact]
 	public void ProjectileStandsStillWhileTheGameIsPaused()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour target = Dummy(3, 100f);
 		AxeProjectileBehaviour axe = UnitObjectPool.instance.GetObjectForType("Axe", false).GetComponent<AxeProjectileBehaviour>();
 		axe.ShootUnit(new Vector3(0f, Constants.base3Y, 0f), target, 10f, true);
@@ -144,7 +121,7 @@ public class CombatTests
 	{
 		foreach (string shooterName in new string[] { "Ninja", "Pyromancer" })
 		{
-			Game();
+			World.Campaign();
 			UnitCommonBehaviour shooter = Place(shooterName, 3, true, Constants.baseP2X - 60);
 			UnitCommonBehaviour target = Dummy(3, Constants.baseP2X - 24);
 			// The base rebuilt after the pooled units, so the overlap lists it after the target.
@@ -173,7 +150,7 @@ public class CombatTests
 	[Fact]
 	public void DemonFireCircleBurnsEveryEnemyAroundItAtOnce()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour demon = Place("Demon", 3, true, 0f);
 		UnitCommonBehaviour[] enemies = { Dummy(3, 30f), Dummy(2, 30f), Dummy(4, 30f) };
 		Assert.True(Until(delegate { return enemies[0].currentHp < enemies[0].hpMax; }, 150));
@@ -186,7 +163,7 @@ public class CombatTests
 	[Fact]
 	public void PriestHealsAHurtAlly()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour priest = Place("Priest", 3, true, 0f);
 		UnitCommonBehaviour ally = Place("Defender", 3, true, 30f);
 		ally.TakeDamage(100f);
@@ -198,7 +175,7 @@ public class CombatTests
 	[Fact]
 	public void RogueJumpsEightyForwardOnFirstTouchingAnEnemyInItsLane()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour rogue = Place("Rogue", 3, true, 0f);
 		Dummy(3, 25f);
 		// Emerging, it stands; the evade comes on the first frame it walks while touching.
@@ -209,7 +186,7 @@ public class CombatTests
 	[Fact]
 	public void NinjaAssassinatesTheFirstEnemyItTouchesInItsLaneAndJumps()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour ninja = Place("Ninja", 3, true, 0f);
 		UnitCommonBehaviour enemy = Dummy(3, 25f);
 		Assert.True(Until(delegate { return ninja.theTransform.position.x > 40f; }, 60));
@@ -220,7 +197,7 @@ public class CombatTests
 	[Fact]
 	public void MadBomberExplodesDamagingEnemiesAndDies()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour bomber = Place("MadBomber", 3, true, 0f);
 		UnitCommonBehaviour[] enemies = { Dummy(3, 25f), Dummy(2, 25f) };
 		World.Frames(10);
@@ -235,7 +212,7 @@ public class CombatTests
 	[Fact]
 	public void IceHitUnitWalksSlowerThenRecovers()
 	{
-		Game();
+		World.Campaign();
 		UnitCommonBehaviour mage = Place("IceMage", 3, true, 0f);
 		UnitCommonBehaviour target = Place("Swordsman", 3, false, 110f);
 		Assert.True(Until(delegate { return target.currentHp < target.hpMax; }, 150));
@@ -253,7 +230,7 @@ public class CombatTests
 	[Fact]
 	public void UnitKilledByNecroBoltRisesAsAWalkingSkeletonOfTheNecromancersSide()
 	{
-		Game();
+		World.Campaign();
 		Place("Necromancer", 3, true, 0f);
 		UnitCommonBehaviour victim = Dummy(3, 100f);
 		victim.TakeDamage(victim.hpMax - 5f);

@@ -12,12 +12,7 @@ public class ControlsTests
 	// Mission 1 with Swordsman and Archer in slots 1 and 2 (slots 3..5 empty), the computer kept out.
 	static GameBehaviour Campaign()
 	{
-		World.Menu();
-		PlayerPrefs.SetString("Unit0", "Swordsman");
-		PlayerPrefs.SetString("Unit1", "Archer");
-		GameSceneLoader.Instance.LoadMission(1);
-		Engine.Step();
-		World.Get<MissionRoutines>().enabled = false;
+		World.Campaign();
 		GameBehaviour game = World.Get<GameBehaviour>();
 		game.currentGoldP1 = 1000;
 		Engine.Step();

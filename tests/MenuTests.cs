@@ -232,10 +232,7 @@ public class MenuTests
 		Screen.SetResolution(1280, 720, true);
 		try
 		{
-			World.Menu();
-			PlayerPrefs.SetString("Unit0", "Swordsman");
-			GameSceneLoader.Instance.LoadMission(1);
-			World.Frames(1);
+			World.Campaign();
 			Camera camera = GameObject.Find("MainCamera").GetComponent<Camera>();
 			// 1280x720 halved to fit the 960x640 landscape maximum: 640x360, half height 180.
 			Assert.Equal(180f, camera.orthographicSize, 3);

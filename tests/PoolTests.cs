@@ -5,49 +5,27 @@ using Xunit;
 // Issue 3: the pools, pooled sounds, the floating gold text and pooled effects, in live scenes.
 public class PoolTests
 {
-	static void Game()
-	{
-		World.Menu();
-		PlayerPrefs.SetString("Unit0", "Swordsman");
-		GameSceneLoader.Instance.LoadMission(1);
-		Engine.Step();
-		// Deactivated, not only disabled, so the mission coroutine it already started stops too.
-		World.Get<MissionRoutines>().gameObject.SetActive(false);
-	}
-
-	static int Pooled(EtcObjectPool pool, string name)
-	{
-		for (int i = 0; i < pool.Entries.Length; i++)
-		{
-			if (pool.Entries[i].Prefab.name == name)
-			{
-				return pool.Pool[i].Count;
-			}
-		}
-		return -1;
-	}
-
 	[Fact]
 	public void LocalGoldShowsRisingPlusTextThatReturnsToThePoolAndOtherSidesGoldShowsNone()
 	{
-		Game();
+		World.Campaign();
 		EtcObjectPool pool = EtcObjectPool.instance;
 		Vector3 at = new Vector3(-190f, 198f, 0f);
 		GameBehaviour.instance.AddGold(true, 7, at);
 		AddGoldTextPooled text = World.Get<AddGoldTextPooled>();
 		Assert.NotNull(text);
 		Assert.Equal("+7", text.GetComponent<Text>().text);
-		Assert.Equal(4, Pooled(pool, "AddGoldText"));
+		Assert.Equal(4, World.Pooled(pool, "AddGoldText"));
 		World.Frames(10);
 		Assert.True(text.transform.position.y > at.y);
 		Assert.True(text.gameObject.activeSelf);
 		World.Frames(40);
 		Assert.False(text.gameObject.activeSelf);
-		Assert.Equal(5, Pooled(pool, "AddGoldText"));
+		Assert.Equal(5, World.Pooled(pool, "AddGoldText"));
 
 		GameBehaviour.instance.AddGold(false, 7, at);
 		Assert.Null(World.Get<AddGoldTextPooled>());
-		Assert.Equal(5, Pooled(pool, "AddGoldText"));
+		Assert.Equal(5, World.Pooled(pool, "AddGoldText"));
 	}
 
 	[Fact]
@@ -58,18 +36,18 @@ public class PoolTests
 		PooledSound sound = World.Get<PooledSound>();
 		Assert.Equal("SoundSelect", sound.name);
 		Assert.True(sound.GetComponent<AudioSource>().isPlaying);
-		Assert.Equal(4, Pooled(SoundObjectPool.instance, "SoundSelect"));
+		Assert.Equal(4, World.Pooled(SoundObjectPool.instance, "SoundSelect"));
 		World.Frames(10);
 		Assert.True(sound.gameObject.activeSelf);
 		World.Frames(15);
 		Assert.False(sound.gameObject.activeSelf);
-		Assert.Equal(5, Pooled(SoundObjectPool.instance, "SoundSelect"));
+		Assert.Equal(5, World.Pooled(SoundObjectPool.instance, "SoundSelect"));
 	}
 
 	[Fact]
 	public void PooledEffectsReturnWhenTheirAnimationOrParticlesStopButNotWhilePaused()
 	{
-		Game();
+		World.Campaign();
 		EtcObjectPool pool = EtcObjectPool.instance;
 		Vector3 at = new Vector3(0f, 235f, 0f);
 		PooledAnimationFXCommonManager hit = pool.GetObjectForType("HitBase", false).GetComponent<PooledAnimationFXCommonManager>();
@@ -92,14 +70,14 @@ public class PoolTests
 		Engine.Step();
 		Assert.False(hit.gameObject.activeSelf);
 		Assert.False(barrel.gameObject.activeSelf);
-		Assert.Equal(5, Pooled(pool, "HitBase"));
-		Assert.Equal(5, Pooled(pool, "BarrelExplosion"));
+		Assert.Equal(5, World.Pooled(pool, "HitBase"));
+		Assert.Equal(5, World.Pooled(pool, "BarrelExplosion"));
 	}
 
 	[Fact]
 	public void EachPoolKeepsItsOwnInstance()
 	{
-		Game();
+		World.Campaign();
 		Assert.Same(GameObject.Find("UnitObjectPool").GetComponent<UnitObjectPool>(), UnitObjectPool.instance);
 		Assert.Same(GameObject.Find("SoundObjectPool").GetComponent<SoundObjectPool>(), SoundObjectPool.instance);
 		Assert.Equal(typeof(EtcObjectPool), EtcObjectPool.instance.GetType());

@@ -28,6 +28,31 @@ public static class World
 		Engine.Step();
 	}
 
+	// Mission 1 from the menu with Swordsman and Archer saved in slots 1 and 2, the computer kept out: its object is
+	// deactivated, not only disabled, so the mission coroutine it already started stops too.
+	public static void Campaign()
+	{
+		Menu();
+		PlayerPrefs.SetString("Unit0", "Swordsman");
+		PlayerPrefs.SetString("Unit1", "Archer");
+		GameSceneLoader.Instance.LoadMission(1);
+		Engine.Step();
+		Get<MissionRoutines>().gameObject.SetActive(false);
+	}
+
+	// How many objects of that name wait in the pool.
+	public static int Pooled(EtcObjectPool pool, string name)
+	{
+		for (int i = 0; i < pool.Entries.Length; i++)
+		{
+			if (pool.Entries[i].Prefab.name == name)
+			{
+				return pool.Pool[i].Count;
+			}
+		}
+		return -1;
+	}
+
 	public static T Get<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
