@@ -528,7 +528,7 @@ public static class Scenes
 		GameObject hitBox = New("HitBox", root.transform);
 		hitBox.tag = Constants.player1HitBoxTag;
 		hitBox.layer = Constants.player1HitBoxLayer;
-		hitBox.AddComponent<BoxCollider>().size = new Vector3(36f, 40f, 10f);
+		hitBox.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 10f);
 		return hitBox;
 	}
 

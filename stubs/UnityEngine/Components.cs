@@ -31,8 +31,14 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		private static int nextId;
-		internal readonly int id = ++nextId;
+		// Tells touching pairs apart; a copy made by Instantiate takes a new one.
+		internal int id = ++nextId;
 		public bool enabled = true;
+
+		internal void NewId()
+		{
+			id = ++nextId;
+		}
 
 		internal virtual Vector3 Min { get { return transform.position; } }
 		internal virtual Vector3 Max { get { return transform.position; } }

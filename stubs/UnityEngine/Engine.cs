@@ -364,6 +364,10 @@ namespace UnityEngine
 				}
 				Component cc = (Component)c.Duplicate();
 				cc.destroyed = false;
+				if (cc is Collider)
+				{
+					((Collider)cc).NewId();
+				}
 				if (cc is Behaviour)
 				{
 					((Behaviour)cc).awoken = false;
