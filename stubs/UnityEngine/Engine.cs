@@ -61,6 +61,12 @@ namespace UnityEngine
 					woken.Add(go);
 				}
 			}
+			AwakenAll(woken);
+		}
+
+		// Awake and OnEnable for the components of the active ones among newly live objects.
+		private static void AwakenAll(List<GameObject> woken)
+		{
 			foreach (GameObject go in woken)
 			{
 				if (go.activeInHierarchy)
@@ -316,19 +322,7 @@ namespace UnityEngine
 					SetLive(go, true);
 					objects.Add(go);
 				}
-				if (copy.activeInHierarchy)
-				{
-					foreach (GameObject go in made)
-					{
-						if (go.activeInHierarchy)
-						{
-							foreach (Component c in go.components.ToArray())
-							{
-								Awaken(c);
-							}
-						}
-					}
-				}
+				AwakenAll(made);
 			}
 			else
 			{
@@ -494,20 +488,7 @@ namespace UnityEngine
 
 		private static void Triggers()
 		{
-			List<Collider> colliders = new List<Collider>();
-			foreach (GameObject go in objects)
-			{
-				if (go.activeInHierarchy)
-				{
-					foreach (Component c in go.components)
-					{
-						if (c is Collider && ((Collider)c).enabled)
-						{
-							colliders.Add((Collider)c);
-						}
-					}
-				}
-			}
+			List<Collider> colliders = LiveColliders(~0);
 			HashSet<long> now = new HashSet<long>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
