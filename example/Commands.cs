@@ -10,8 +10,11 @@
 //   opponent seat ID NAME       seats the versus opponent in the waiting room
 //   opponent clock N            runs N frames; every 5th one the opponent sends its clock increment
 //   opponent unit NUMBER LINE   the opponent sends a unit, 5 clock ticks ahead
+//   opponent check NUMBER FRAME SIDE   the opponent asks whether the unit of that number, spawned at that clock
+//                               FRAME, of SIDE (p1 or p2) is alive here ('C'); `kill` tells the game to kill it ('K')
 //   opponent surrender | victory
 //   sent                        prints the messages the game sent since the last `sent`, and forgets them
+// No type of the store's billing (Soomla.Store) is reachable: a typed command neither pays nor gives an item.
 // Lines starting with # are comments.
 using System;
 using System.Collections.Generic;
@@ -306,6 +309,11 @@ public static class Commands
 			Error("unknown type " + typeName);
 			return false;
 		}
+		if (type.Namespace == "Soomla.Store")
+		{
+			Error("type " + typeName + " is not reachable: the store's billing answers only the game's own handlers");
+			return false;
+		}
 		if (member.Length == 0)
 		{
 			Error("usage: Type.member");
@@ -484,6 +492,24 @@ public static class Commands
 				Deliver(room, false, Message('U', data.ToArray()));
 			}
 		}
+		else if ((what == "check" || what == "kill") && words.Length == 5)
+		{
+			short unitNumber;
+			uint frame;
+			if (!short.TryParse(words[2], out unitNumber) || !uint.TryParse(words[3], out frame) || (words[4] != "p1" && words[4] != "p2"))
+			{
+				Error("usage: opponent " + what + " NUMBER FRAME p1|p2");
+				return;
+			}
+			if (InMatch())
+			{
+				List<byte> data = new List<byte>();
+				data.AddRange(BitConverter.GetBytes(unitNumber));
+				data.AddRange(BitConverter.GetBytes(frame));
+				data.AddRange(BitConverter.GetBytes(words[4] == "p1"));
+				Deliver(room, false, Message(what == "check" ? 'C' : 'K', data.ToArray()));
+			}
+		}
 		else if ((what == "surrender" || what == "victory") && words.Length == 2)
 		{
 			if (InMatch())
@@ -494,7 +520,7 @@ public static class Commands
 		}
 		else
 		{
-			Error("usage: opponent seat ID NAME | clock N | unit NUMBER LINE | surrender | victory");
+			Error("usage: opponent seat ID NAME | clock N | unit NUMBER LINE | check NUMBER FRAME SIDE | kill NUMBER FRAME SIDE | surrender | victory");
 		}
 	}
 

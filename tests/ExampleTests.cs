@@ -119,6 +119,27 @@ public class ExampleTests
 		Assert.Equal("Skeleton", PlayerPrefs.GetString("Unit2"));
 	}
 
+	// Issue 13: a typed command pays or gives nothing in the store; the ad network's video flag stays the host's to set.
+	[Fact]
+	public void TypedCommandsReachNoBillingType()
+	{
+		World.Menu();
+		string output = Enter(
+			"BuyOnionsButtons.Buy100Onions",
+			"SoomlaStore.CompleteMarketPurchase onion_100",
+			"StoreInventory.GiveItem no_ads 1",
+			"frames 1",
+			"show CurrencyManager.currencyAmount",
+			"show CurrencyManager.CheckIfRemoveAds",
+			"Chartboost.SetShowingVideo true",
+			"show InterstitialManagerChartBoost.PlayingVideo");
+		Assert.Contains("Error: type SoomlaStore is not reachable", output);
+		Assert.Contains("Error: type StoreInventory is not reachable", output);
+		Printed("CurrencyManager.currencyAmount = 0", output);
+		Printed("CurrencyManager.CheckIfRemoveAds = false", output);
+		Printed("InterstitialManagerChartBoost.PlayingVideo = true", output);
+	}
+
 	[Fact]
 	public void PlayVersusMatchAgainstTheTypedOpponent()
 	{
@@ -141,6 +162,12 @@ public class ExampleTests
 		Printed("sent 23: U x15, I x8", play);
 		Assert.Equal(1, Placed(true, "Swordsman"));
 		Assert.Equal(1, Placed(false, "Archer"));
+
+		// Issue 16: our swordsman of clock frame 57 (sent at 52, 5 ahead) is here; one of frame 99 is not: kill it there.
+		Printed("sent 0", Enter("opponent check 1 57 p1", "sent"));
+		Printed("sent 1: K x1", Enter("opponent check 1 99 p1", "sent"));
+		Enter("opponent kill 1 57 p1", "frames 2");
+		Assert.Equal(0, Placed(true, "Swordsman"));
 
 		string end = Enter("opponent surrender", "frames 200", "show active Victory", "MatchStarter.Continue", "frames 1",
 			"show active CanvasMultiplayerOptions", "show CurrencyManager.currencyAmount");

@@ -1,5 +1,6 @@
-// Stand-in for the Chartboost ad network: it caches what it is asked to (per location) and shows nothing.
-// A video is on screen only when a test's own call says so (SetShowingVideo, test-only).
+// Stand-in for the Chartboost ad network: it caches what it is asked to (per location), logs it, and shows nothing.
+// A video is on screen only when SetShowingVideo says so: a test's call, or the host's typed command
+// `Chartboost.SetShowingVideo true|false` (the host's way to say the ad network put a video on screen or took it off).
 using System.Collections.Generic;
 
 namespace ChartboostSDK
@@ -34,6 +35,7 @@ namespace ChartboostSDK
 			{
 				interstitials.Add(location);
 			}
+			UnityEngine.Debug.Log("[Chartboost] Interstitial cached at " + location + ".");
 		}
 
 		public static void cacheRewardedVideo(CBLocation location)
@@ -42,6 +44,7 @@ namespace ChartboostSDK
 			{
 				rewardedVideos.Add(location);
 			}
+			UnityEngine.Debug.Log("[Chartboost] Rewarded video cached at " + location + ".");
 		}
 
 		public static bool hasInterstitial(CBLocation location)
@@ -49,13 +52,13 @@ namespace ChartboostSDK
 			return interstitials.Contains(location);
 		}
 
-		/// <summary>Whether an ad video is on screen: false unless a test set it.</summary>
+		/// <summary>Whether an ad video is on screen: false unless a test or the host set it.</summary>
 		public static bool isShowingVideo()
 		{
 			return showingVideo;
 		}
 
-		/// <summary>TEST-ONLY: pretends a video is (or is no longer) on screen. Nothing in the game or host calls it.</summary>
+		/// <summary>Says a video is (or is no longer) on screen; called by tests and by the host's typed command, never by the game.</summary>
 		public static void SetShowingVideo(bool showing)
 		{
 			showingVideo = showing;
