@@ -166,13 +166,18 @@ public class MenuTests
 		World.Menu();
 		GameSceneLoader.Instance.LoadMissionNumber(10);
 		UnitSlotsMainMenu.instance.ActivateCanvasMissions(true);
-		World.Frames(1);
+		World.Frames(18);
 		Assert.True(World.Active("MissionPage1"));
 		Assert.False(World.Active("MissionPage2"));
 
-		GameObject.Find("MissionSetButton1").GetComponent<MissionSetButton>().ChangeSet();
+		// Turned mid-slide (issue 14): the hidden button's slide stops, it rests where ChangeSet put it.
+		MissionSetButton button1 = GameObject.Find("MissionSetButton1").GetComponent<MissionSetButton>();
+		Assert.NotEqual(Vector3.zero, button1.transform.localPosition);
+		button1.ChangeSet();
 		Assert.False(World.Active("MissionPage1"));
 		Assert.True(World.Active("MissionPage2"));
+		World.Frames(60);
+		Assert.Equal(Vector3.zero, button1.transform.localPosition);
 		GameObject.Find("MissionSetButton2").GetComponent<MissionSetButton>().ChangeSet();
 		Assert.True(World.Active("MissionPage1"));
 		Assert.False(World.Active("MissionPage2"));

@@ -249,12 +249,9 @@ namespace UnityEngine
 			}
 		}
 
+		// The object whose SetActive changed it, and its children that are active themselves.
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
-			if (!go.activeSelf)
-			{
-				return;
-			}
 			foreach (Component c in go.components.ToArray())
 			{
 				if (active)
@@ -272,7 +269,10 @@ namespace UnityEngine
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
-				ActivationChanged(child.gameObject, active);
+				if (child.gameObject.activeSelf)
+				{
+					ActivationChanged(child.gameObject, active);
+				}
 			}
 		}
 
