@@ -26,6 +26,7 @@ public class CameraDragger : MonoBehaviour {
 		if(!GameBehaviour.instance.player1){
 			currentCameraPosition = new Vector3(Constants.maxCameraX, theCamera.position.y, theCamera.position.z);
 			thePhantomCamera.position = new Vector3(Mathf.RoundToInt(currentCameraPosition.x), currentCameraPosition.y, currentCameraPosition.z);
+			theCamera.position = thePhantomCamera.position;
 		}
 	}
 	
@@ -39,6 +40,9 @@ public class CameraDragger : MonoBehaviour {
 			currentCameraPosition = new Vector3(Constants.maxCameraX, theCamera.position.y, theCamera.position.z);
 			thePhantomCamera.position = new Vector3(Mathf.RoundToInt(currentCameraPosition.x), currentCameraPosition.y, currentCameraPosition.z);
 		}
+		// The real camera eases toward the phantom's x: DragCamera reads the mouse through the real camera, so
+		// a camera that jumped there would swing a held drag back and forth; a tenth of the way a frame settles.
+		theCamera.position = new Vector3(Mathf.Lerp(theCamera.position.x, thePhantomCamera.position.x, 0.1f), theCamera.position.y, theCamera.position.z);
 	}
 	
 	void OnGUI() {

@@ -176,28 +176,50 @@ public class ControlsTests
 		Assert.True(slot.unitEventTrigger.enabled);
 	}
 
+	// A touch at the centre, the finger moved to screen x, the drag read once (or on `frames` frames in a row).
+	static void Swipe(CameraDragger dragger, float x, int frames)
+	{
+		Input.mousePosition = new Vector3(640f, 360f, 0f);
+		dragger.SetInitialTouch();
+		Input.mousePosition = new Vector3(x, 360f, 0f);
+		for (int i = 0; i < frames; i++)
+		{
+			dragger.DragCamera();
+			World.Frames(1);
+		}
+	}
+
 	[Fact]
 	public void CameraDragMovesViewWithinTheMap()
 	{
 		Campaign();
 		CameraDragger dragger = World.Get<CameraDragger>();
-		float start = dragger.thePhantomCamera.position.x;
-		Input.mousePosition = new Vector3(640f, 360f, 0f);
-		dragger.SetInitialTouch();
-		// 64 pixels left is 32 world units of the 640-wide view; the camera moves twice that, right.
-		Input.mousePosition = new Vector3(576f, 360f, 0f);
-		dragger.DragCamera();
-		World.Frames(1);
+		Transform view = dragger.theCamera;
+		float start = view.position.x;
+		// 64 pixels left is 32 world units of the 640-wide view; the camera moves twice that, right, and the view follows.
+		Swipe(dragger, 576f, 1);
 		Assert.Equal(start + 64f, dragger.thePhantomCamera.position.x);
+		World.Frames(60);
+		Assert.InRange(view.position.x, start + 63f, start + 65f);
+		Swipe(dragger, 576f, 1);
+		World.Frames(60);
+		Assert.InRange(view.position.x, start + 127f, start + 129f);
 
-		Input.mousePosition = new Vector3(0f, 360f, 0f);
+		Swipe(dragger, 0f, 1);
+		World.Frames(60);
+		Assert.InRange(view.position.x, Constants.maxCameraX - 1f, Constants.maxCameraX);
+		Swipe(dragger, 1280f, 1);
+		World.Frames(60);
+		Assert.InRange(view.position.x, Constants.minCameraX, Constants.minCameraX + 1f);
+
+		// Read again at the same mouse while the view moves (issue 15): it settles between the touch and the target.
+		float touch = view.position.x;
+		Swipe(dragger, 576f, 10);
+		float settled = view.position.x;
+		Assert.InRange(settled, touch + 1f, touch + 63f);
 		dragger.DragCamera();
 		World.Frames(1);
-		Assert.Equal(Constants.maxCameraX, dragger.thePhantomCamera.position.x);
-		Input.mousePosition = new Vector3(1280f, 360f, 0f);
-		dragger.DragCamera();
-		World.Frames(1);
-		Assert.Equal(Constants.minCameraX, dragger.thePhantomCamera.position.x);
+		Assert.InRange(view.position.x, settled - 0.5f, settled + 0.5f);
 	}
 
 	[Fact]

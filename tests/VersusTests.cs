@@ -156,6 +156,7 @@ public class VersusTests
 		Assert.Equal("Rival", game.p1Name.text);
 		Assert.Equal("Player", game.p2Name.text);
 		Assert.Equal("Swordsman", game.unitsP2[0].unitName);
+		Assert.Equal(Constants.maxCameraX, World.Get<CameraDragger>().theCamera.position.x);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ namespace GooglePlayGames
 	{
 		private static PlayGamesPlatform instance = null;
 
-		/// <summary>When true, the stand-in logs sign-in and room events.</summary>
+		/// <summary>When true, the stand-in logs sign-in, room, score, achievement and leaderboard events.</summary>
 		public static bool DebugLogEnabled { get; set; }
 
 		public static PlayGamesPlatform Instance
@@ -84,6 +84,7 @@ namespace GooglePlayGames
 					Scores[board] = score;
 				}
 			}
+			Log(ok ? "Score " + score + " reported on " + board + "." : "Score " + score + " on " + board + " refused: not signed in.");
 			if (callback != null)
 			{
 				callback(ok);
@@ -101,6 +102,7 @@ namespace GooglePlayGames
 					Achievements[achievementID] = progress;
 				}
 			}
+			Log(ok ? "Achievement " + achievementID + " progress " + progress + " reported." : "Achievement " + achievementID + " progress " + progress + " refused: not signed in.");
 			if (callback != null)
 			{
 				callback(ok);
@@ -116,6 +118,7 @@ namespace GooglePlayGames
 				return;
 			}
 			ShownLeaderboards.Add(leaderboardId);
+			Log("Leaderboard " + leaderboardId + " shown.");
 		}
 
 		internal static void Log(string message)
