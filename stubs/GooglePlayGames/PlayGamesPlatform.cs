@@ -75,34 +75,24 @@ namespace GooglePlayGames
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			bool ok = user.authenticated;
-			if (ok)
-			{
-				long best;
-				if (!Scores.TryGetValue(board, out best) || score > best)
-				{
-					Scores[board] = score;
-				}
-			}
-			Log(ok ? "Score " + score + " reported on " + board + "." : "Score " + score + " on " + board + " refused: not signed in.");
-			if (callback != null)
-			{
-				callback(ok);
-			}
+			Report(Scores, board, score, "Score " + score + " on " + board, callback);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
+			Report(Achievements, achievementID, progress, "Achievement " + achievementID + " progress " + progress, callback);
+		}
+
+		// Keeps the best value reported for the id while a player is signed in, logs it, and answers.
+		private void Report<T>(Dictionary<string, T> best, string id, T value, string what, Action<bool> callback) where T : IComparable<T>
+		{
 			bool ok = user.authenticated;
-			if (ok)
+			T old;
+			if (ok && (!best.TryGetValue(id, out old) || value.CompareTo(old) > 0))
 			{
-				double best;
-				if (!Achievements.TryGetValue(achievementID, out best) || progress > best)
-				{
-					Achievements[achievementID] = progress;
-				}
+				best[id] = value;
 			}
-			Log(ok ? "Achievement " + achievementID + " progress " + progress + " reported." : "Achievement " + achievementID + " progress " + progress + " refused: not signed in.");
+			Log(what + (ok ? " reported." : " refused: not signed in."));
 			if (callback != null)
 			{
 				callback(ok);
