@@ -626,7 +626,7 @@ public class GameBehaviour : MonoBehaviour{
 					starQty++;
 				} 
 
-				if (starQty == 2) {
+				if (finishedOnTime && starQty == 2) {
 					starShit.GetComponent<Transform>().FindChild("Star2").GetComponent<Image>().color = Constants.white;;
 					bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();
 					bonusSound.PlayOnce ();

@@ -116,6 +116,7 @@ public class MainMenuButtonEventsGeneral : MonoBehaviour {
     UnitSlotsMainMenu.instance.ActivateCanvasMainMenuUnitSlots(false);
     UnitSlotsMainMenu.instance.ActivateCanvasPurchaseUnits(false);
     UnitSlotsMainMenu.instance.ActivateCanvasMissions(false);
+    UnitSlotsMainMenu.instance.ActivateCanvasMissionDetails(false);
     UnitSlotsMainMenu.instance.ActivateCanvasStore(false);
     UnitSlotsMainMenu.instance.ActivateCanvasMultiplayerOptions(false);
     UnitSlotsMainMenu.instance.ActivateCanvasSearching(false);

@@ -53,8 +53,7 @@ public class MultiplayerButtonFunctions : MonoBehaviour {
     public void PostScore()
     {
         SoundFunctions.PlaySelect();
-        MultiplayerController.Instance.SignIn();
-        MultiplayerController.Instance.PostScore();
+        MultiplayerController.Instance.SignIn(MultiplayerController.Instance.PostScore);
     }
 
 }

@@ -100,7 +100,7 @@ public class MultiplayerController : RealTimeMultiplayerListener
     }
 
 
-    public void SignIn()
+    public void SignIn(Action onSignedIn = null)
     {
 
         if (!PlayGamesPlatform.Instance.localUser.authenticated)
@@ -111,6 +111,10 @@ public class MultiplayerController : RealTimeMultiplayerListener
                 if (success)
                 {
                     Debug.Log("We're signed in! Welcome " + PlayGamesPlatform.Instance.localUser.userName);
+                    if (onSignedIn != null)
+                    {
+                        onSignedIn();
+                    }
                 }
                 else
                 {
@@ -122,6 +126,10 @@ public class MultiplayerController : RealTimeMultiplayerListener
         else
         {
             Debug.Log("You're already signed in.");
+            if (onSignedIn != null)
+            {
+                onSignedIn();
+            }
         }
     }
 

@@ -43,10 +43,12 @@ public class UnitAxemanAttackBehaviour : MonoBehaviour
 		
 			if( hitColliders.Length > 0){
 				FindClosestEnemy(hitColliders);
+			} else {
+				closestEnemy = null;
+				attackBase = false;
 			}
 			
-			// Walking resumes only when neither a unit nor the base was picked; when the overlap
-			// returns nothing, the targets from the previous scan are kept.
+			// Walking resumes only when neither a unit nor the base was picked.
 			if( closestEnemy == null && !attackBase ) {
                 unit.currentState = unit.walking;
 			} else {
@@ -66,10 +68,10 @@ public class UnitAxemanAttackBehaviour : MonoBehaviour
 		closestEnemy = null;
 		attackBase = false;
 		for(int i=0;i<hitColliders.Length;i++){
-			// The first valid unit sets the baseline distance; later units replace it only when
-			// strictly closer.
+			// The first valid unit nearer than a base picked before sets the baseline distance; later
+			// units replace it only when strictly closer.
 			if(hitColliders[i].GetComponent<UnitCommonBehaviour>() != null && closestEnemy == null){
-				if(hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line-1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line+1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0f){
+				if( (unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < distance && hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line-1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line+1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0f){
 					// Only enemies ahead of the unit in its walking direction count, never ones it
 					// has already passed.
 					if( unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x || !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x ) {
@@ -114,7 +116,9 @@ public class UnitAxemanAttackBehaviour : MonoBehaviour
 				currentFrame++;
 			}
 		}
-		unit.currentState = unit.attacking;
+		if(unit.currentState != unit.dying){
+			unit.currentState = unit.attacking;
+		}
 		
 		//Wait for remaining attack frames
 		currentFrame = 0.0f;

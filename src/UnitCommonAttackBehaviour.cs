@@ -48,7 +48,6 @@ public class UnitCommonAttackBehaviour : MonoBehaviour
                 // swing without damage.
                 unit.currentState = unit.walking;
 				isFirstAttack = true;
-				coroutineRunning = false;
 			}
 		}
 	}

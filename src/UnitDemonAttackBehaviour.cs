@@ -67,6 +67,11 @@ public class UnitDemonAttackBehaviour : MonoBehaviour
 			{
 				FindClosestEnemy(hitColliders);
 			}
+			else
+			{
+				closestEnemy = null;
+				attackBase = false;
+			}
 			
 			// With no target the unit goes back to walking; a running coroutine is not stopped and
 			// checks the state itself before it strikes.
@@ -165,7 +170,10 @@ public class UnitDemonAttackBehaviour : MonoBehaviour
 			}
 		}
 		
-		unit.currentState = unit.attacking;
+		if (unit.currentState != unit.dying)
+		{
+			unit.currentState = unit.attacking;
+		}
 		currentFrame = 0f;
 		
 		// The swing lasts 600 / attackSpeed unpaused frames, e.g. attackSpeed 20 gives 30 frames;

@@ -56,6 +56,11 @@ public class UnitIceMageAttackBehaviour : MonoBehaviour
 			{
 				FindClosestEnemy(hitColliders);
 			}
+			else
+			{
+				closestEnemy = null;
+				attackBase = false;
+			}
 			
 			if (closestEnemy == null && ! attackBase)
 			{
@@ -85,7 +90,8 @@ public class UnitIceMageAttackBehaviour : MonoBehaviour
 				{
 					// Lanes unit.line - 1 through unit.line + 1 count, so this unit reaches its
 					// own and both neighbouring lanes.
-					if (hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1 &&
+					if ((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance &&
+						hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1 &&
 					    hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0 &&
 					    (
 							(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x) ||
@@ -144,7 +150,10 @@ public class UnitIceMageAttackBehaviour : MonoBehaviour
 			}
 		}
 		
-		unit.currentState = unit.attacking;
+		if (unit.currentState != unit.dying)
+		{
+			unit.currentState = unit.attacking;
+		}
 		currentFrame = 0f;
 		
 		// Swing length is 600 / attackSpeed unpaused frames, e.g. 20 gives 30; a non-positive

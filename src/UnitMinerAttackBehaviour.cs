@@ -67,7 +67,6 @@ public class UnitMinerAttackBehaviour : MonoBehaviour
 				// Leaving combat rearms the free first swing, so the next contact only mines or
 				// waits before damage starts.
 				isFirstAttack = true;
-				coroutineRunning = false;
 			}
 		}
 	}
@@ -84,10 +83,9 @@ public class UnitMinerAttackBehaviour : MonoBehaviour
 			if (hitColliders[i].name.Equals("GoldSediment") || hitColliders[i].name.Equals("GoldSedimentLarge") || hitColliders[i].name.Equals("GoldSedimentMax"))
 			{
 				// Add Gold
+				goldMultiplier = 1;
 				if (hitColliders[i].name.Equals("GoldSedimentLarge"))
 				{
-					// goldMultiplier is not reset inside the loop; a plain deposit after a larger
-					// one in the same array pays the larger amount.
 					goldMultiplier = 2;
 				}
 				else if (hitColliders[i].name.Equals("GoldSedimentMax"))

@@ -51,6 +51,11 @@ public class UnitNecromancerAttackBehaviour : MonoBehaviour
 			{
 				FindClosestEnemy(hitColliders);
 			}
+			else
+			{
+				closestEnemy = null;
+				attackBase = false;
+			}
 			
 			if (closestEnemy == null && ! attackBase)
 			{
@@ -77,7 +82,8 @@ public class UnitNecromancerAttackBehaviour : MonoBehaviour
 				// enemy side
 				if (closestEnemy == null)
 				{
-					if (hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1 &&
+					if ((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance &&
+						hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1 &&
 					    hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0 &&
 					    (
 							(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x) ||
@@ -134,7 +140,10 @@ public class UnitNecromancerAttackBehaviour : MonoBehaviour
 			}
 		}
 		
-		unit.currentState = unit.attacking;
+		if (unit.currentState != unit.dying)
+		{
+			unit.currentState = unit.attacking;
+		}
 		currentFrame = 0f;
 		
 		while (currentFrame < 600f)

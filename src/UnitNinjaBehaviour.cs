@@ -72,6 +72,9 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 
 			if(hitColliders.Length > 0){
 				FindClosestEnemy(hitColliders);
+			}else{
+				closestEnemy = null;
+				attackBase = false;
 			}
 			
 			//If there is no enemy near, continue walking
@@ -99,7 +102,8 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 		// array at every call here.
 		for(int i = 0; i < hitColliders.Length; i++){				
 			if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null && closestEnemy == null){
-				if(hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
@@ -151,7 +155,9 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 			}
 		}	
 		
-		unit.currentState = unit.attacking;		
+		if(unit.currentState != unit.dying){
+			unit.currentState = unit.attacking;
+		}
 		currentFrame = 0;
 		while(currentFrame < 600){		
 			//Waiting to finish attack

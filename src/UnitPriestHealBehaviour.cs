@@ -61,15 +61,17 @@ public class UnitPriestHealBehaviour : MonoBehaviour {
 			}
 		}
 		
-		PooledAnimationFXCommonManager healEffect = EtcObjectPool.instance.GetObjectForType("HealCircle", false).GetComponent<PooledAnimationFXCommonManager>();
-		healEffect.PlayOnceNoParent(unit.theTransform.position);
+		if(unit.isActive && unit.currentState != unit.dying){
+			PooledAnimationFXCommonManager healEffect = EtcObjectPool.instance.GetObjectForType("HealCircle", false).GetComponent<PooledAnimationFXCommonManager>();
+			healEffect.PlayOnceNoParent(unit.theTransform.position);
 
-		SoundFunctions.PlayHeal();
-		// Heals this unit too when its own hurtbox is inside the sphere, and does not check
-		// whether a target is dead.
-		for(int i = 0; i < hitColliders.Length; i++){				
-			if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
-				hitColliders[i].GetComponent<UnitCommonBehaviour>().Heal(healValue);
+			SoundFunctions.PlayHeal();
+			// Heals this unit too when its own hurtbox is inside the sphere, and does not check
+			// whether a target is dead.
+			for(int i = 0; i < hitColliders.Length; i++){				
+				if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
+					hitColliders[i].GetComponent<UnitCommonBehaviour>().Heal(healValue);
+				}
 			}
 		}
 		

@@ -44,6 +44,9 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 			
 			if(hitColliders.Length > 0){
 				FindClosestEnemy(hitColliders);
+			}else{
+				closestEnemy = null;
+				attackBase = false;
 			}
 			
 			//If there is no enemy near, continue walking
@@ -72,7 +75,8 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 		attackBase = false;
 		for(int i = 0; i < hitColliders.Length; i++){				
 			if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null && closestEnemy == null){
-				if(hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
@@ -123,7 +127,9 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 			}
 		}	
 		
-		unit.currentState = unit.attacking;		
+		if(unit.currentState != unit.dying){
+			unit.currentState = unit.attacking;
+		}
 		currentFrame = 0;
 		while(currentFrame < 600){		
 			//Waiting to finish attack

@@ -38,8 +38,13 @@ public class UnitSpawner : MonoBehaviour {
 	/// click-selection is cleared first.
 	/// </summary>
 	public void SpawnUnit(int unitNumber){	
+		if(selectedUnit != null){
+			UnitObjectPool.instance.PoolObject(selectedUnit.gameObject);
+		}
 		selectedUnit = null;
 		selectedUnitNumber = 0;
+		waitingForLineSelection = false;
+		unitLineSelector.SetActive(false);
 		HighlightUnit(0);
 		//We get the mouse coordinates
 		currentMousePosition = usedCamera.ScreenToWorldPoint(Input.mousePosition);
@@ -69,7 +74,7 @@ public class UnitSpawner : MonoBehaviour {
 				theUnitName = GameBehaviour.instance.unitsP2[unitNumber - 1].unitName;
 				GameBehaviour.instance.unitsP2[unitNumber - 1].SetOnCooldown();
 			}
-			// A unit is taken from the pool even in game modes that never activate it.
+			// Online the pooled unit only gives its name and cost, and goes back to the pool.
 			UnitCommonBehaviour theUnit = UnitObjectPool.instance.GetObjectForType(theUnitName, false).GetComponent<UnitCommonBehaviour>();			
 			
 			//Local game
@@ -83,6 +88,7 @@ public class UnitSpawner : MonoBehaviour {
 				theUnit.TakeGold(GameBehaviour.instance.player1);
 				SendUnitMultiplayer(Constants.getUnitNumberFromName(theUnit.unitName), line, GameBehaviour.instance.player1, theTimeFrame);
 				GameBehaviour.instance.ActivateUnitSelf((short)Constants.getUnitNumberFromName(theUnit.unitName), (short)line, theTimeFrame);
+				UnitObjectPool.instance.PoolObject(theUnit.gameObject);
 			}
 		}			
 		HighlightLine(0);
@@ -102,6 +108,9 @@ public class UnitSpawner : MonoBehaviour {
 
 		if(unitNumber != selectedUnitNumber){
 			selectedUnitNumber = unitNumber;
+			if(selectedUnit != null){
+				UnitObjectPool.instance.PoolObject(selectedUnit.gameObject);
+			}
 			// The pooled object is taken at selection time, before any lane is chosen.
 			selectedUnit = UnitObjectPool.instance.GetObjectForType(theUnitName, false).GetComponent<UnitCommonBehaviour>();
 			HighlightUnit(unitNumber);
@@ -111,6 +120,7 @@ public class UnitSpawner : MonoBehaviour {
 			HighlightLine(0);
 			HighlightUnit(0);
 			selectedUnitNumber = 0;
+			UnitObjectPool.instance.PoolObject(selectedUnit.gameObject);
 			selectedUnit = null;
 			waitingForLineSelection = false;
 			unitLineSelector.SetActive(false);
@@ -158,8 +168,11 @@ public class UnitSpawner : MonoBehaviour {
 					selectedUnit.TakeGold(GameBehaviour.instance.player1);
 					SendUnitMultiplayer(Constants.getUnitNumberFromName(selectedUnit.unitName), line, GameBehaviour.instance.player1, theTimeFrame);
 					GameBehaviour.instance.ActivateUnitSelf((short)Constants.getUnitNumberFromName(selectedUnit.unitName), (short)line, theTimeFrame);
+					UnitObjectPool.instance.PoolObject(selectedUnit.gameObject);
 				}
-			}			
+			}else{
+				UnitObjectPool.instance.PoolObject(selectedUnit.gameObject);
+			}
 		}
 		
 		HighlightLine(0);

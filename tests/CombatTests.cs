@@ -148,6 +148,56 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ShooterPrefersTheNearerBaseToAFartherUnitListedAfterIt()
+	{
+		foreach (string shooterName in Shooters)
+		{
+			World.Campaign();
+			GameBehaviour game = GameBehaviour.instance;
+			Place(shooterName, 3, true, Constants.baseP2X - 60);
+			// Behind the base's centre: 70 away, the base 60, and the overlap lists the base first.
+			UnitCommonBehaviour farther = Dummy(3, Constants.baseP2X + 10);
+			Assert.True(Until(delegate { return game.p2BaseCurrentHp < game.p2BaseHpMax; }, 150), shooterName + " never hit the base");
+			Assert.Equal(farther.hpMax, farther.currentHp);
+		}
+	}
+
+	[Fact]
+	public void MeleeAndMinerKeepOneAttackRateWhenANewEnemyComesDuringTheCooldown()
+	{
+		foreach (string attackerName in new string[] { "Swordsman", "GoldMiner" })
+		{
+			World.Campaign();
+			UnitCommonBehaviour attacker = Place(attackerName, 5, true, 0f);
+			UnitCommonBehaviour first = Dummy(5, 15f);
+			Assert.True(Until(delegate { return first.currentHp < first.hpMax; }, 150));
+			// Gone during the cooldown; the next scan finds nothing, then a new enemy comes.
+			UnitObjectPool.instance.PoolObject(first.gameObject);
+			World.Frames(6);
+			UnitCommonBehaviour second = Dummy(5, attacker.theTransform.position.x + 20f);
+			// The old cooldown ends, one swing without damage, then a hit every 40 to 45 frames (attack speed 15).
+			World.Frames(200);
+			Assert.InRange(second.hpMax - second.currentHp, 3 * attacker.damage, 4 * attacker.damage);
+		}
+	}
+
+	[Fact]
+	public void ShooterKilledDuringItsWindUpStaysDying()
+	{
+		foreach (string shooterName in new string[] { "Axeman", "IceMage", "Necromancer", "Pyromancer", "Demon" })
+		{
+			World.Campaign();
+			UnitCommonBehaviour shooter = Place(shooterName, 3, true, 0f);
+			Dummy(3, 30f);
+			// The scan on the sixth frame starts a ten-frame wind-up.
+			World.Frames(8);
+			shooter.TakeDamage(shooter.hpMax);
+			World.Frames(20);
+			Assert.Equal(shooter.dying, shooter.currentState);
+		}
+	}
+
+	[Fact]
 	public void DemonFireCircleBurnsEveryEnemyAroundItAtOnce()
 	{
 		World.Campaign();

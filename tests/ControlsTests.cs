@@ -98,6 +98,7 @@ public class ControlsTests
 
 		// A second tap on the same slot cancels (a third selects afresh): the lane tap places nothing.
 		before = Placed();
+		int swordsmen = World.Pooled(UnitObjectPool.instance, "Swordsman");
 		spawner.SelectUnitByClick(1);
 		spawner.SelectUnitByClick(1);
 		Assert.False(World.Active("UnitSelected1") || spawner.lineSelected1.enabled);
@@ -115,6 +116,16 @@ public class ControlsTests
 		Assert.Equal(before.Count, Placed().Count);
 		Assert.Equal(0f, game.unitsP1[0].cooldownFramesCont);
 		Assert.False(World.Active("UnitLineSelector"));
+		Assert.Equal(swordsmen, World.Pooled(UnitObjectPool.instance, "Swordsman"));
+
+		// Switching slots, then a drag spawn, puts back each unit taken at selection.
+		World.Frames(60);
+		int archers = World.Pooled(UnitObjectPool.instance, "Archer");
+		spawner.SelectUnitByClick(1);
+		spawner.SelectUnitByClick(2);
+		spawner.SpawnUnit(1);
+		Assert.Equal(swordsmen - 1, World.Pooled(UnitObjectPool.instance, "Swordsman"));
+		Assert.Equal(archers, World.Pooled(UnitObjectPool.instance, "Archer"));
 	}
 
 	[Fact]

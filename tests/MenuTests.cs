@@ -107,6 +107,12 @@ public class MenuTests
 		Buttons().GoToMissions();
 		Assert.True(World.Active("CanvasMissions"));
 		Assert.False(World.Active("CanvasMainMenuOptions"));
+
+		// Back to the main menu from a mission's details closes them.
+		Buttons().LoadMissionDetails(1);
+		Buttons().GoToMainMenuOptions();
+		Assert.False(World.Active("CanvasMissionDetails"));
+		Assert.True(World.Active("CanvasMainMenuOptions"));
 	}
 
 	[Fact]

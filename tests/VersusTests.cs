@@ -183,8 +183,10 @@ public class VersusTests
 		ClockTo(game, 2);
 		game.currentGoldP1 = 100;
 		Input.mousePosition = new Vector3(640f, 320f, 0f);
+		int pooled = World.Pooled(UnitObjectPool.instance, "Swordsman");
 		World.Get<UnitSpawner>().SpawnUnit(1);
 		Assert.Equal(50, game.currentGoldP1);
+		Assert.Equal(pooled, World.Pooled(UnitObjectPool.instance, "Swordsman"));
 		World.Frames(30);
 		List<SentMessage> units = Sent('U');
 		Assert.Equal(15, units.Count);
@@ -199,6 +201,15 @@ public class VersusTests
 		Assert.True(unit.isPlayer1);
 		Assert.Equal(3, unit.line);
 		Assert.Equal(7u, unit.TimeSpawned);
+		Assert.Equal(pooled - 1, World.Pooled(UnitObjectPool.instance, "Swordsman"));
+
+		// Selected, then placed by a lane tap: the unit taken at selection goes back too.
+		World.Frames(30);
+		int gold = game.currentGoldP1;
+		World.Get<UnitSpawner>().SelectUnitByClick(1);
+		World.Get<UnitSpawner>().SpawnSelectedUnitOnLineClick();
+		Assert.Equal(gold - 50, game.currentGoldP1);
+		Assert.Equal(pooled - 1, World.Pooled(UnitObjectPool.instance, "Swordsman"));
 	}
 
 	[Fact]
