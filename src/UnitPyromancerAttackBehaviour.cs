@@ -156,9 +156,9 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 					}
 				}
 				
-				// attackBase is always false when closestEnemy is set, so this always fires at the
-				// unit.
-				if(!attackBase){
+				// Run() scans again during the release wait and may have dropped the target or
+				// picked a base: the fireball leaves only for a target still held.
+				if(closestEnemy != null){
 					FireBallBehaviour fireball = UnitObjectPool.instance.GetObjectForType("FireBall", false).GetComponent<FireBallBehaviour>();
 					fireball.ShootUnit(unit.theTransform.position, closestEnemy, unit.damage, unit.isPlayer1);
 				}

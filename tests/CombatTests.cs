@@ -198,6 +198,20 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void PyromancerWhoseTargetDiesDuringTheReleaseShootsTheNextEnemy()
+	{
+		World.Campaign();
+		UnitCommonBehaviour pyromancer = Place("Pyromancer", 3, true, 0f);
+		UnitCommonBehaviour target = Dummy(3, 30f);
+		Assert.True(Until(delegate { return pyromancer.currentState == pyromancer.releasingAttack; }, 150));
+		// Killed by another unit before the fireball leaves: the next scans find nothing.
+		target.TakeDamage(target.hpMax);
+		World.Frames(20);
+		UnitCommonBehaviour next = Dummy(3, pyromancer.theTransform.position.x + 40f);
+		Assert.True(Until(delegate { return next.currentHp < next.hpMax; }, 150));
+	}
+
+	[Fact]
 	public void DemonFireCircleBurnsEveryEnemyAroundItAtOnce()
 	{
 		World.Campaign();
