@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: unit combat in a live Game scene (campaign, mission 1, the computer opponent kept out).
+// Unit combat in a live Game scene (campaign, mission 1, the computer opponent kept out).
 // The medium field: player 2's base at x 464 (444..484), lanes at y 155..315.
 public class CombatTests
 {

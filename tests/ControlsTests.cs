@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 10 (UnitSpawner, UnitSlot) and issue 9 (CameraDragger, base doors) in a live campaign match.
+// UnitSpawner, UnitSlot, CameraDragger and the base doors in a live campaign match.
 public class ControlsTests
 {
 	// Screen y (x 640) of each lane 1..5 through the match camera, and two points outside every lane.
@@ -223,7 +223,7 @@ public class ControlsTests
 		World.Frames(60);
 		Assert.InRange(view.position.x, Constants.minCameraX, Constants.minCameraX + 1f);
 
-		// Read again at the same mouse while the view moves (issue 15): it settles between the touch and the target.
+		// Read again at the same mouse while the view moves: it settles between the touch and the target.
 		float touch = view.position.x;
 		Swipe(dragger, 576f, 10);
 		float settled = view.position.x;

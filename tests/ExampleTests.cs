@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the example's typed commands, run as a user types them (Commands.Run), output captured.
+// The example's typed commands, run as a user types them (Commands.Run), output captured.
 public class ExampleTests
 {
 	// Runs the lines; returns what they printed.
@@ -119,7 +119,7 @@ public class ExampleTests
 		Assert.Equal("Skeleton", PlayerPrefs.GetString("Unit2"));
 	}
 
-	// Issue 13: a typed command pays or gives nothing in the store; the ad network's video flag stays the host's to set.
+	// A typed command pays or gives nothing in the store; the ad network's video flag stays the host's to set.
 	[Fact]
 	public void TypedCommandsReachNoBillingType()
 	{
@@ -163,7 +163,7 @@ public class ExampleTests
 		Assert.Equal(1, Placed(true, "Swordsman"));
 		Assert.Equal(1, Placed(false, "Archer"));
 
-		// Issue 16: our swordsman of clock frame 57 (sent at 52, 5 ahead) is here; one of frame 99 is not: kill it there.
+		// Our swordsman of clock frame 57 (sent at 52, 5 ahead) is here; one of frame 99 is not: kill it there.
 		Printed("sent 0", Enter("opponent check 1 57 p1", "sent"));
 		Printed("sent 1: K x1", Enter("opponent check 1 99 p1", "sent"));
 		Enter("opponent kill 1 57 p1", "frames 2");

@@ -1,4 +1,4 @@
-// Issue 5: a campaign match started from the menu (GameSceneLoader, MatchStarter), its end screen, the rewards it
+// A campaign match started from the menu (GameSceneLoader, MatchStarter), its end screen, the rewards it
 // grants once on continue, and the way back to the missions screen.
 using Soomla.Store;
 using UnityEngine;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The main menu in a live scene (issues 2, 6, 10) and the Game scene's CameraSizer (issue 9).
+// The main menu in a live scene and the Game scene's CameraSizer.
 public class MenuTests
 {
 	static MainMenuButtonEventsGeneral Buttons()
@@ -24,7 +24,7 @@ public class MenuTests
 		World.Frames(1);
 	}
 
-	// ---------------------------------------------------------------- Issue 2: splash and GameConfig
+	// ---------------------------------------------------------------- Splash and GameConfig
 
 	[Fact]
 	public void SplashFadesInAndOutThenHides_AndStaysHiddenOnTheNextMenuLoadOfTheRun()
@@ -79,7 +79,7 @@ public class MenuTests
 		Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
 	}
 
-	// ---------------------------------------------------------------- Issue 6: units, purchase, missions
+	// ---------------------------------------------------------------- Units, purchase, missions
 
 	[Fact]
 	public void MissionsNeedASavedUnit_SelectingAnOwnedUnitShowsItsIconAndAssigningSavesIt()
@@ -176,7 +176,7 @@ public class MenuTests
 		Assert.True(World.Active("MissionPage1"));
 		Assert.False(World.Active("MissionPage2"));
 
-		// Turned mid-slide (issue 14): the hidden button's slide stops, it rests where ChangeSet put it.
+		// Turned mid-slide: the hidden button's slide stops, it rests where ChangeSet put it.
 		MissionSetButton button1 = GameObject.Find("MissionSetButton1").GetComponent<MissionSetButton>();
 		Assert.NotEqual(Vector3.zero, button1.transform.localPosition);
 		button1.ChangeSet();
@@ -196,7 +196,7 @@ public class MenuTests
 		Assert.True(World.Active("MissionPage2"));
 	}
 
-	// ---------------------------------------------------------------- Issue 10: win count and menu music
+	// ---------------------------------------------------------------- Win count and menu music
 
 	static string ShownWins()
 	{
@@ -235,7 +235,7 @@ public class MenuTests
 		Assert.Equal(0.5f, music.volume, 2);
 	}
 
-	// ---------------------------------------------------------------- Issue 9: CameraSizer in the Game scene
+	// ---------------------------------------------------------------- CameraSizer in the Game scene
 
 	[Fact]
 	public void CameraSizerFitsTheCameraToTheScreenAndRefitsWhenItChanges()

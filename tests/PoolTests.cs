@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: the pools, pooled sounds, the floating gold text and pooled effects, in live scenes.
+// The pools, pooled sounds, the floating gold text and pooled effects, in live scenes.
 public class PoolTests
 {
 	[Fact]

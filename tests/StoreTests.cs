@@ -1,4 +1,4 @@
-// Issue 7: the store (Soomla stand-in, OnionStoreAssets) behind the menu's balance, packs, ad removal and unit
+// The store (Soomla stand-in, OnionStoreAssets) behind the menu's balance, packs, ad removal and unit
 // purchases, and the ads cached after a mission (InterstitialManagerChartBoost).
 using ChartboostSDK;
 using GooglePlayGames;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: versus online through MultiplayerButtonFunctions and MultiplayerController in live scenes.
+// Versus online through MultiplayerButtonFunctions and MultiplayerController in live scenes.
 public class VersusTests
 {
 	static RealTimeMultiplayerClient Room
