@@ -158,9 +158,9 @@ public class GameBehaviour : MonoBehaviour{
 				// Gold ticks once every 5 Update calls; the first cycle waits 6 because cont
 				// starts at 5. At 30 frames per second that is 6 gold per second per side.
 				cont = 4; // THIS GUY IS WHAT MAKES THE GAME FASTER OR SLOWER GENERALLY
-				if (GameSceneLoader.Instance.getGameMode() == 0){ // GOLD HERE
+				if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP){ // GOLD HERE
 					RunGold();
-				} else if (GameSceneLoader.Instance.getGameMode() == 1)
+				} else if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP)
 				{
 					// In versus the two clients send different values for the same tick: player 1
 					// sends gameTime and player 2 sends gameTime+1.
@@ -173,7 +173,7 @@ public class GameBehaviour : MonoBehaviour{
 			}
 			// Solo clock: one match second every 31 Update calls, because gameTimeCont counts down
 			// 30..0 before resetting. This is roughly one second at 30 frames per second.
-			if (GameSceneLoader.Instance.getGameMode() == 0){
+			if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP){
 				if (gameTimeCont > 0) {
 					gameTimeCont--;
 				} else {
@@ -190,7 +190,7 @@ public class GameBehaviour : MonoBehaviour{
 						gameTimeUIText.color = Color.red;
 					}
 				}
-			} else if (GameSceneLoader.Instance.getGameMode() == 1){
+			} else if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP){
 				// In versus this counter is reset only by AddGameTime. After 300 frames without a
 				// time increment (about 10 s at 30 fps) the match pauses and the lost-connection
 				// panel shows.
@@ -204,9 +204,9 @@ public class GameBehaviour : MonoBehaviour{
 	}
 
 	public void PrepareGame(){
-		if (GameSceneLoader.Instance.getGameMode() == 0) {
+		if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 			LoadNormalGame (true);
-		} else if (GameSceneLoader.Instance.getGameMode() == 1) {
+		} else if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 			LoadMultiplayerGame();
 		}
 	}
@@ -411,7 +411,7 @@ public class GameBehaviour : MonoBehaviour{
 	/// </summary>
 	IEnumerator SequenceEndMatch(bool isVictory){
 		GameSceneLoader.Instance.SetMissionWon(isVictory);
-		if (GameSceneLoader.Instance.getGameMode() == 1) {
+		if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 			if (isVictory) {
 				MultiplayerController.Instance.SendVictory (player1);
 			} else {
@@ -456,7 +456,7 @@ public class GameBehaviour : MonoBehaviour{
 
 		// Ad counters advance only for missions above 1 or for versus. The rewarded-video counter
 		// stops at 2, and the video is cached when the counter reaches 2.
-		if (GameSceneLoader.Instance.CurrentMission > 1 || GameSceneLoader.Instance.getGameMode() == 1) {
+		if (GameSceneLoader.Instance.CurrentMission > 1 || GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 			InterstitialManagerChartBoost.Instance.CacheInterstitial();
 			PlayerPrefs.SetInt("showInterstitial", PlayerPrefs.GetInt("showInterstitial", 0) + 1);
 		}
@@ -476,7 +476,7 @@ public class GameBehaviour : MonoBehaviour{
 		}
 		
 		if(isVictory){
-			if (GameSceneLoader.Instance.getGameMode() == 0) { 
+			if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) { 
 				// Saved state 0 shows the mission's reward amount without granting it here. Saved
 				// state 1 grants 1 onion.
 				if (PlayerPrefs.GetInt ("mission"+ GameSceneLoader.Instance.CurrentMission, 0) == 0) {
@@ -564,7 +564,7 @@ public class GameBehaviour : MonoBehaviour{
 					yield return null;
 					currentFrame++;
 				}
-			} else if (GameSceneLoader.Instance.getGameMode() == 1) {
+			} else if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 				// The versus win shows 5, and 5 more on the very first win. No onions are granted
 				// in this method.
 				matchWonGO.transform.FindChild("AmountOnions").GetComponent<Text>().text = "5";
@@ -578,7 +578,7 @@ public class GameBehaviour : MonoBehaviour{
 				}
 			}
 
-			if (GameSceneLoader.Instance.getGameMode() == 0) {
+			if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 				int starQty = 0;
 
 				starShit.SetActive(true);
@@ -639,7 +639,7 @@ public class GameBehaviour : MonoBehaviour{
 		
 		} else {
 			// A versus loss shows 2 onions unless this client surrendered.
-			if (GameSceneLoader.Instance.getGameMode() == 1 && !GameSceneLoader.Instance.Surrendered) {
+			if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP && !GameSceneLoader.Instance.Surrendered) {
 				matchLostGO.transform.FindChild("AmountOnions").GetComponent<Text>().text = "2";
 				matchLostGO.SetActive(true);
 				PooledSound bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();

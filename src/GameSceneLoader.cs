@@ -57,7 +57,7 @@ public class GameSceneLoader {
 	}
 
 	public void LoadMission(int missionNumber){
-		gameMode = 0;
+		gameMode = (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP;
 		CurrentMission = missionNumber;
 		FieldSize = 1;
 		ResetMatch();
@@ -65,7 +65,7 @@ public class GameSceneLoader {
 	}
 
 	public void LoadMultiplayer(){
-		gameMode = 1;
+		gameMode = (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP;
 		ResetMatch();
 		SceneManager.LoadScene("Game");
 	}
@@ -85,8 +85,8 @@ public class GameSceneLoader {
 	public void SetMissionWon(bool won){
 		LevelEnded = true;
 		missionWon = won;
-		firstMissionWin = gameMode == 0 && won && PlayerPrefs.GetInt("mission" + CurrentMission, 0) == 0;
-		firstVersusWin = gameMode == 1 && won && PlayerPrefs.GetInt("firstWin", 0) == 0;
+		firstMissionWin = gameMode == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP && won && PlayerPrefs.GetInt("mission" + CurrentMission, 0) == 0;
+		firstVersusWin = gameMode == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP && won && PlayerPrefs.GetInt("firstWin", 0) == 0;
 		rewardPending = true;
 	}
 
@@ -103,12 +103,12 @@ public class GameSceneLoader {
 	}
 
 	void GrantRewards(){
-		if (gameMode == 0) {
+		if (gameMode == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 			if (firstMissionWin) {
 				CurrencyManager.instance.GiveOnions(GetOnionsFromMission());
 				PlayerPrefs.SetInt("mission" + CurrentMission, 1);
 			}
-		} else if (gameMode == 1) {
+		} else if (gameMode == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 			if (missionWon) {
 				if (firstVersusWin) {
 					CurrencyManager.instance.GiveOnions(10);

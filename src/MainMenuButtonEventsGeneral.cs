@@ -9,10 +9,10 @@ public class MainMenuButtonEventsGeneral : MonoBehaviour {
   void Start(){
     // Returning to the menu reopens the screen that matches the state: mode 0 with a mission set
     // goes to missions, and mode 1 goes to the multiplayer options.
-    if(GameSceneLoader.Instance.CurrentMission != 0 && GameSceneLoader.Instance.getGameMode() == 0){
+    if(GameSceneLoader.Instance.CurrentMission != 0 && GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP){
       GoToMissions();
     }
-    else if(GameSceneLoader.Instance.getGameMode() == 1){
+    else if(GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP){
       GoToMultiplayerOptions();
     }
   }

@@ -9,9 +9,9 @@ public class MatchStarter : MonoBehaviour {
 	void Start(){
 		GameBehaviour.instance.PrepareGame();
 		GameBehaviour.instance.StartGame(p1BaseHp, p2BaseHp);
-		if (GameSceneLoader.Instance.getGameMode() == 0) {
+		if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 			GameBehaviour.instance.StartNormalGame();
-		} else if (GameSceneLoader.Instance.getGameMode() == 1) {
+		} else if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP) {
 			GameBehaviour.instance.StartMultiplayerGame();
 		}
 	}

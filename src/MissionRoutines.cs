@@ -28,7 +28,7 @@ public class MissionRoutines : MonoBehaviour {
 	void Update () {
 		// Polled every frame until all three conditions hold: a match in progress, game mode 0,
 		// and no mission begun yet. In any other mode nothing in this class drives the opponent.
-		if (GameSceneLoader.Instance.getGameInProgress() && GameSceneLoader.Instance.getGameMode() == 0 && missionStarted == false)
+		if (GameSceneLoader.Instance.getGameInProgress() && GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP && missionStarted == false)
         {
             // Set before StartCoroutine so the next Update cannot start a second copy. It also
             // stays set if the name below matches no method, so that mission number is never tried

@@ -79,7 +79,7 @@ public class UnitCommonAttackBehaviour : MonoBehaviour
 							
 							// The damage delay depends on the game mode: 2 frames in mode 0 and 10
 							// frames otherwise.
-							if(GameSceneLoader.Instance.getGameMode() == 0){
+							if(GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP){
 								StartCoroutine(TakeDamageAfterFrames(hitColliders[i].GetComponent<UnitCommonBehaviour>(),2));
 							} else {
 								StartCoroutine(TakeDamageAfterFrames(hitColliders[i].GetComponent<UnitCommonBehaviour>(),10));

@@ -125,7 +125,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 	{
 		bool cantTakeGold = false;
 		// Gold is charged only in game mode 0; in other modes the unit is always free.
-		if (GameSceneLoader.Instance.getGameMode () == 0) {
+		if (GameSceneLoader.Instance.getGameMode () == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 			cantTakeGold =  TakeGold(player1);
 		}
 
@@ -178,7 +178,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 			// Here we time the units spawnpoint to make their deployment not so synchronous.
 			int yOffset = 2;
 
-			if (GameSceneLoader.Instance.getGameMode () == 0) {
+			if (GameSceneLoader.Instance.getGameMode () == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 				// Range(1,6) gives an offset from 1 to 5; other modes always use 2.
 				yOffset = Random.Range(1,6);
 			}
@@ -204,7 +204,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 			sprite.color = Constants.white;
 			isActive = true;
 			
-			if(GameSceneLoader.Instance.getGameMode() == 1){
+			if(GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP){
 				GameBehaviour.instance.AddUnitToAllUnitsList(GetComponent<UnitCommonBehaviour>());
 				
 			}
@@ -267,7 +267,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 		// Here we time the units spawnpoint to make their deployment a not so synchronous effect
 		int yOffset = 2;
 
-		if (GameSceneLoader.Instance.getGameMode () == 0) {
+		if (GameSceneLoader.Instance.getGameMode () == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP) {
 			yOffset = Random.Range(1,6);
 		}
 
@@ -290,7 +290,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 		sprite.color = Constants.white;
 		isActive = true;
 		
-		if(GameSceneLoader.Instance.getGameMode() == 1){
+		if(GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_ONLINE_PVP){
 			GameBehaviour.instance.AddUnitToAllUnitsList(GetComponent<UnitCommonBehaviour>());
 		}
 	}

@@ -103,7 +103,7 @@ public class UnitMinerAttackBehaviour : MonoBehaviour
 				if (! isFirstAttack)
 				{
 					// Game mode 0 applies damage at once; other modes delay it by ten frames.
-					if (GameSceneLoader.Instance.getGameMode() == 0)
+					if (GameSceneLoader.Instance.getGameMode() == (uint)GameModeFunctions.GameModes.GM_LOCAL_PVP)
 					{
 						hitColliders[i].GetComponent<UnitCommonBehaviour>().TakeDamage(unit.damage);
 					}

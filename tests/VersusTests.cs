@@ -138,7 +138,7 @@ public class VersusTests
 	{
 		// Ids sort "p_4000" (us) before "p_7777": we are player 1; the first id's digit 4 gives the normal field.
 		GameBehaviour game = Match("p_7777");
-		Assert.Equal(1u, GameSceneLoader.Instance.getGameMode());
+		Assert.Equal((uint)GameModeFunctions.GameModes.GM_ONLINE_PVP, GameSceneLoader.Instance.getGameMode());
 		Assert.True(game.player1);
 		Assert.Equal(1, GameSceneLoader.Instance.FieldSize);
 		Assert.True(game.fieldNormal.activeSelf && game.p2BasesNormal.activeSelf);
