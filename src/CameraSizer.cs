@@ -96,17 +96,17 @@ public class CameraSizer : MonoBehaviour
 		// inside max, keeping power-of-two pixel ratios.
 		if (match.y < screenSize.y)
 		{
-			float i = 1;
+			float factor = 1;
 			while(true)
 			{
-				match.x = screenSize.x * i;
-				match.y = screenSize.y * i;
+				match.x = screenSize.x * factor;
+				match.y = screenSize.y * factor;
 				
 				// Never terminates if max has a zero or negative component, since halving never
 				// reaches it.
 				if (match.x > max.x || match.y > max.y)
 				{
-					i /= 2;
+					factor /= 2;
 				}
 				else
 				{
@@ -123,17 +123,17 @@ public class CameraSizer : MonoBehaviour
 		}
 		else if (match.y > screenSize.y)
 		{
-			float i = 1;
+			float factor = 1;
 			while(true)
 			{
-				match.x = screenSize.x * i;
-				match.y = screenSize.y * i;
+				match.x = screenSize.x * factor;
+				match.y = screenSize.y * factor;
 				
 				if (match.x < min.x || match.y < min.y)
 				{
 					// Never terminates if the screen size is zero, since doubling zero never
 					// reaches min.
-					i *= 2;
+					factor *= 2;
 				}
 				else
 				{

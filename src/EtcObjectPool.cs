@@ -36,18 +36,18 @@ public class EtcObjectPool : MonoBehaviour
 
         for (int typeIndex = 0; typeIndex < Entries.Length; typeIndex++)
         {
-            var entryVar = Entries[typeIndex];
+            var entry = Entries[typeIndex];
 
             //create the pool
             Pool[typeIndex] = new List<GameObject>();
 
-            for (int i = 0; i < entryVar.Count; i++)
+            for (int i = 0; i < entry.Count; i++)
             {
 
-                var newObj = Instantiate(entryVar.Prefab) as GameObject;
+                var newObj = Instantiate(entry.Prefab) as GameObject;
                 // Clones are renamed to the prefab name because lookup matches by name; without it
                 // the "(Clone)" suffix would stop them matching.
-                newObj.name = entryVar.Prefab.name;
+                newObj.name = entry.Prefab.name;
 
                 PoolObject(newObj);
             }

@@ -102,14 +102,14 @@ public class GameBehaviour : MonoBehaviour{
 			p2NameText = allPlayersList [1].DisplayName;
 			// Both clients read the first digit of the first participant's id, so both pick the
 			// same field size. Digit 0-2 gives short, 3-6 normal, 7-9 long.
-			string someNumber = Regex.Match (allPlayersList [0].ParticipantId, @"\d+").Value;
-			char fooLetter = someNumber.ToCharArray () [0]; 
-			int num = (int)char.GetNumericValue (fooLetter);
-			if (num < 3) {
+			string participantDigits = Regex.Match (allPlayersList [0].ParticipantId, @"\d+").Value;
+			char firstDigitChar = participantDigits.ToCharArray () [0]; 
+			int firstDigit = (int)char.GetNumericValue (firstDigitChar);
+			if (firstDigit < 3) {
 				GameSceneLoader.Instance.SetFieldSize (0);
-			} else if (num < 7) {
+			} else if (firstDigit < 7) {
 				GameSceneLoader.Instance.SetFieldSize (1);				
-			} else if (num < 10) {
+			} else if (firstDigit < 10) {
 				GameSceneLoader.Instance.SetFieldSize (2);				
 			}
 		}
@@ -344,9 +344,9 @@ public class GameBehaviour : MonoBehaviour{
 		}
 
 		if (player1 == isPlayer1) {
-			AddGoldTextPooled newReference = EtcObjectPool.instance.GetObjectForType("AddGoldText", false).GetComponent<AddGoldTextPooled>();
+			AddGoldTextPooled goldText = EtcObjectPool.instance.GetObjectForType("AddGoldText", false).GetComponent<AddGoldTextPooled>();
 			
-			newReference.PlayOnce(goldPosition, amount);
+			goldText.PlayOnce(goldPosition, amount);
 		}
 	}
 	
@@ -684,13 +684,13 @@ public class GameBehaviour : MonoBehaviour{
 		{
 			if (!itemToVerify.Spawned && itemToVerify.TimeFrame <= gameTime){
 				itemToVerify.SetSpawnedTrue();
-				UnitCommonBehaviour repeater = UnitObjectPool.instance.GetObjectForType(itemToVerify.UnitName, false).GetComponent<UnitCommonBehaviour>();
+				UnitCommonBehaviour unitToSpawn = UnitObjectPool.instance.GetObjectForType(itemToVerify.UnitName, false).GetComponent<UnitCommonBehaviour>();
 				if (itemToVerify.PositionX == 9999){
-				repeater.Activate(itemToVerify.Line, itemToVerify.Player1);
+				unitToSpawn.Activate(itemToVerify.Line, itemToVerify.Player1);
 				} else {
-				repeater.ActivateInPlace(itemToVerify.Line, itemToVerify.Player1, itemToVerify.PositionX);
+				unitToSpawn.ActivateInPlace(itemToVerify.Line, itemToVerify.Player1, itemToVerify.PositionX);
 				}
-				repeater.SetTimeSpawned(itemToVerify.TimeFrame);
+				unitToSpawn.SetTimeSpawned(itemToVerify.TimeFrame);
 			}
 		}
 	}

@@ -338,7 +338,7 @@ public class UnitCommonBehaviour : MonoBehaviour
 			}
 		}
 	}
-	void OnAnimationFinish(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
+	void OnAnimationFinish(tk2dSpriteAnimator spriteAnimator, tk2dSpriteAnimationClip clip)
 	{
 		if(clip.name.Equals("Emerging")){
 			currentState = walking;
@@ -485,8 +485,8 @@ public class UnitCommonBehaviour : MonoBehaviour
 	}
 	
 	public void AskExistsOnTheOtherSide(){
-		short thisUnit = (short)Constants.getUnitNumberFromName(unitName);
-		MultiplayerController.Instance.SendUnitCheck(thisUnit,timeSpawned,isPlayer1);
+		short unitNumber = (short)Constants.getUnitNumberFromName(unitName);
+		MultiplayerController.Instance.SendUnitCheck(unitNumber,timeSpawned,isPlayer1);
 	}
 	
 	public bool IsInsideBase(int steps){

@@ -48,8 +48,8 @@ public class UnitNinjaAssassinateBehaviour : MonoBehaviour
 					evaded = true;
 					other.GetComponent<UnitCommonBehaviour>().TakeDamage(assassinateDamage);
 					
-					PooledAnimationFXCommonManager theExplosionParticle = EtcObjectPool.instance.GetObjectForType("NinjaX", false).GetComponent<PooledAnimationFXCommonManager>();
-					theExplosionParticle.PlayOnceNoParent(other.transform.position);
+					PooledAnimationFXCommonManager theNinjaXEffect = EtcObjectPool.instance.GetObjectForType("NinjaX", false).GetComponent<PooledAnimationFXCommonManager>();
+					theNinjaXEffect.PlayOnceNoParent(other.transform.position);
 					
 					ParticleSystemCommonManager theParticleEffect = EtcObjectPool.instance.GetObjectForType("RogueEvadeParticles", false).GetComponent<ParticleSystemCommonManager>();
 					theParticleEffect.PlayOnceNoParent(GetComponent<Transform>().position + new Vector3(0, -25f, 0));
@@ -73,8 +73,8 @@ public class UnitNinjaAssassinateBehaviour : MonoBehaviour
 					evaded = true;
 					other.GetComponent<UnitCommonBehaviour>().TakeDamage(assassinateDamage);
 					
-					PooledAnimationFXCommonManager theExplosionParticle = EtcObjectPool.instance.GetObjectForType("NinjaX", false).GetComponent<PooledAnimationFXCommonManager>();
-					theExplosionParticle.PlayOnceNoParent(other.transform.position);
+					PooledAnimationFXCommonManager theNinjaXEffect = EtcObjectPool.instance.GetObjectForType("NinjaX", false).GetComponent<PooledAnimationFXCommonManager>();
+					theNinjaXEffect.PlayOnceNoParent(other.transform.position);
 					
 					ParticleSystemCommonManager theParticleEffect = EtcObjectPool.instance.GetObjectForType("RogueEvadeParticles", false).GetComponent<ParticleSystemCommonManager>();
 					theParticleEffect.PlayOnceNoParent(GetComponent<Transform>().position + new Vector3(0, -25f, 0));

@@ -95,33 +95,33 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 	/// </summary>
 	void FindClosestEnemy(Collider[] enemies){
 		// The 1000 start value means a unit or base more than 1000 units away is never chosen.
-		float minorDistance = 1000;
+		float closestDistance = 1000;
 		closestEnemy = null;
 		attackBase = false;
 		// This loops over the hitColliders field, not the enemies parameter; the two are the same
 		// array at every call here.
 		for(int i = 0; i < hitColliders.Length; i++){				
 			if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null && closestEnemy == null){
-				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
 							closestEnemy = hitColliders[i].GetComponent<UnitCommonBehaviour>();
 							attackBase = false;
-							minorDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
+							closestDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
 						}
 					}
 				}
 			}else if(closestEnemy != null && hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
-				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
 							closestEnemy = hitColliders[i].GetComponent<UnitCommonBehaviour>();
 							attackBase = false;
-							minorDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
+							closestDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
 						}
 					}
 				}
@@ -129,9 +129,9 @@ public class UnitNinjaBehaviour : MonoBehaviour {
 			
 			// Bases are recognised only by the text "Base" in the collider name.
 			if(hitColliders[i].name.Contains("Base")){
-				if((unit.theTransform.position - hitColliders[i].transform.position).magnitude < minorDistance){
+				if((unit.theTransform.position - hitColliders[i].transform.position).magnitude < closestDistance){
 					attackBase = true;
-					minorDistance = (unit.theTransform.position - hitColliders[i].transform.position).magnitude;
+					closestDistance = (unit.theTransform.position - hitColliders[i].transform.position).magnitude;
 					closestEnemy = null;
 				}
 			}

@@ -49,7 +49,7 @@ public class UnitPriestHealBehaviour : MonoBehaviour {
 	/// The colliders used are those from the scan that started this cycle, up to 600/attackSpeed
 	/// frames earlier.
 	/// </summary>
-	IEnumerator HealAllies(Collider[] enemies){
+	IEnumerator HealAllies(Collider[] allies){
 		//Net heal			
 		coroutineRunning = true;		
 		float currentFrame = 0;		

@@ -70,40 +70,40 @@ public class UnitPyromancerAttackBehaviour : MonoBehaviour {
 	/// unless a nearer base replaces it.
 	/// </summary>
 	void FindClosestEnemy(Collider[] enemies){
-		float minorDistance = 1000;
+		float closestDistance = 1000;
 		closestEnemy = null;
 		attackBase = false;
 		for(int i = 0; i < hitColliders.Length; i++){				
 			if (hitColliders[i].GetComponent<UnitCommonBehaviour>() != null && closestEnemy == null){
-				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
 							closestEnemy = hitColliders[i].GetComponent<UnitCommonBehaviour>();
 							attackBase = false;
-							minorDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
+							closestDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
 						}
 					}
 				}
 			}else if(closestEnemy != null && hitColliders[i].GetComponent<UnitCommonBehaviour>() != null){
-				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < minorDistance && 
+				if((unit.theTransform.position - hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position).magnitude < closestDistance && 
 				   hitColliders[i].GetComponent<UnitCommonBehaviour>().line >= unit.line - 1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().line <= unit.line + 1){
 					if(hitColliders[i].GetComponent<UnitCommonBehaviour>().currentHp > 0){
 						if(unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x > unit.theTransform.position.x ||
 						   !unit.isPlayer1 && hitColliders[i].GetComponent<UnitCommonBehaviour>().theTransform.position.x < unit.theTransform.position.x){
 							closestEnemy = hitColliders[i].GetComponent<UnitCommonBehaviour>();
 							attackBase = false;
-							minorDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
+							closestDistance = (unit.theTransform.position - closestEnemy.theTransform.position).magnitude;
 						}
 					}
 				}
 			}
 			
 			if(hitColliders[i].name.Contains("Base")){
-				if((unit.theTransform.position - hitColliders[i].transform.position).magnitude < minorDistance){ 
+				if((unit.theTransform.position - hitColliders[i].transform.position).magnitude < closestDistance){ 
 					attackBase = true;
-					minorDistance = (unit.theTransform.position - hitColliders[i].transform.position).magnitude;
+					closestDistance = (unit.theTransform.position - hitColliders[i].transform.position).magnitude;
 					closestEnemy = null;
 				}
 			}

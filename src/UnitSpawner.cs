@@ -262,18 +262,18 @@ public class UnitSpawner : MonoBehaviour {
 	/// unitSelectedGraphicArray.
 	/// </summary>
 	public void HighlightUnit(int unitNumber){
-		int unitCount = 0;
+		int graphicNumber = 0;
 		if(unitNumber == 0){
-			foreach(GameObject unitSelected in unitSelectedGraphicArray){
-				unitSelected.SetActive(false);
+			foreach(GameObject unitSelectedGraphic in unitSelectedGraphicArray){
+				unitSelectedGraphic.SetActive(false);
 			}
 		}else{
-			foreach(GameObject unitSelected in unitSelectedGraphicArray){
-				unitCount++;
-				if(unitNumber == unitCount){
-					unitSelected.SetActive(true);
+			foreach(GameObject unitSelectedGraphic in unitSelectedGraphicArray){
+				graphicNumber++;
+				if(unitNumber == graphicNumber){
+					unitSelectedGraphic.SetActive(true);
 				}else{
-					unitSelected.SetActive(false);
+					unitSelectedGraphic.SetActive(false);
 				}
 			}
 		}
