@@ -15,7 +15,6 @@ public class CameraDragger : MonoBehaviour {
 	private Vector3 initialCameraPosition;
 	private Vector3 currentCameraPosition;
 	private float currentCameraPositionX;
-	private Vector3 newCameraPosition;
 	
 	void Start () {
 		cameraComponent = theCamera.GetComponent<Camera>();
@@ -48,10 +47,9 @@ public class CameraDragger : MonoBehaviour {
 	void OnGUI() {
 		// No write happens until a drag has moved the camera away from where the last touch began.
 		if (initialCameraPosition != currentCameraPosition) {
-			newCameraPosition = currentCameraPosition;
 			// X is rounded to whole units to keep pixel-perfect rendering, since one unit is one
 			// pixel.
-			thePhantomCamera.position = new Vector3(Mathf.RoundToInt(newCameraPosition.x), newCameraPosition.y, newCameraPosition.z);
+			thePhantomCamera.position = new Vector3(Mathf.RoundToInt(currentCameraPosition.x), currentCameraPosition.y, currentCameraPosition.z);
 		}
 	}
 	

@@ -597,7 +597,7 @@ public class GameBehaviour : MonoBehaviour{
 				// Stars: one for winning, one for full base HP, one for finishing on time. If only
 				// the time condition holds, Star2 lights at the second check.
 				starQty++;
-				starShit.GetComponent<Transform>().FindChild("Star1").GetComponent<Image>().color = Constants.white;;
+				starShit.GetComponent<Transform>().FindChild("Star1").GetComponent<Image>().color = Constants.white;
 				PooledSound bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();
 				bonusSound.PlayOnce ();
 
@@ -612,7 +612,7 @@ public class GameBehaviour : MonoBehaviour{
 				} 
 				 
 				if (starQty == 2) {
-					starShit.GetComponent<Transform>().FindChild("Star2").GetComponent<Image>().color = Constants.white;;
+					starShit.GetComponent<Transform>().FindChild("Star2").GetComponent<Image>().color = Constants.white;
 					bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();
 					bonusSound.PlayOnce ();
 				}
@@ -627,11 +627,11 @@ public class GameBehaviour : MonoBehaviour{
 				} 
 
 				if (finishedOnTime && starQty == 2) {
-					starShit.GetComponent<Transform>().FindChild("Star2").GetComponent<Image>().color = Constants.white;;
+					starShit.GetComponent<Transform>().FindChild("Star2").GetComponent<Image>().color = Constants.white;
 					bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();
 					bonusSound.PlayOnce ();
 				} else if (starQty == 3) {
-					starShit.GetComponent<Transform>().FindChild("Star3").GetComponent<Image>().color = Constants.white;;
+					starShit.GetComponent<Transform>().FindChild("Star3").GetComponent<Image>().color = Constants.white;
 					bonusSound = SoundObjectPool.instance.GetObjectForType ("SoundBonus", false).GetComponent<PooledSound>();
 					bonusSound.PlayOnce ();
 				}

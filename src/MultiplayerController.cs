@@ -234,8 +234,6 @@ public class MultiplayerController : RealTimeMultiplayerListener
             return;
         }
 
-        byte protocolVersion = data[0];
-
         char messageType = (char)data[1];
         if (messageType == 'U' && data.Length == updateMessageLength)
         {

@@ -29,7 +29,6 @@ public class ZenlaLinSplash : MonoBehaviour
     private IEnumerator ActivateSplash()
     {
         float lerp = 0;
-        lerp = 0;
         while (lerp < 1)
         {
             yield return null;
